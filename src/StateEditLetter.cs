@@ -1,4 +1,4 @@
-using Help;
+using static Help;
 using System;
 using System.Collections;
 using UnityEngine;
