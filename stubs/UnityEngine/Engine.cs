@@ -444,6 +444,9 @@ namespace UnityEngine
 			escapePending = true;
 		}
 
+		/// <summary>True while a web request (WWW) is out.</summary>
+		public static bool RequestsPending { get { return WWW.inFlight > 0; } }
+
 		/// <summary>False while no enabled PointerInputModule is on the current EventSystem.</summary>
 		public static bool InputEnabled
 		{

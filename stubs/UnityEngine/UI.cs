@@ -46,9 +46,10 @@ namespace UnityEngine.UI
 	public class Toggle : Selectable, IPointerClickHandler
 	{
 		public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
+		public Graphic graphic;
 		bool on;
 
-		/// <summary>A change raises onValueChanged.</summary>
+		/// <summary>A change raises onValueChanged; the check mark graphic shows while on.</summary>
 		public bool isOn
 		{
 			get { return on; }
@@ -57,6 +58,8 @@ namespace UnityEngine.UI
 				if (on == value)
 					return;
 				on = value;
+				if (graphic != null)
+					graphic.gameObject.SetActive(value);
 				onValueChanged.Invoke(value);
 			}
 		}
