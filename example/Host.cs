@@ -50,11 +50,24 @@ public static class Host
 		}
 	}
 
-	/// <summary>The topmost active object with this name or whose Text shows this label.</summary>
+	/// <summary>
+	/// The topmost active object with this name or whose Text shows this label; while a dialog is on
+	/// top, its panel catches the pointer, so only its own objects can be hit.
+	/// </summary>
 	public static GameObject Find(string nameOrLabel)
 	{
-		return Engine.ActiveObjects().LastOrDefault(go => go.name == nameOrLabel
-			|| go.GetComponent<Text>() != null && go.GetComponent<Text>().text == nameOrLabel);
+		Route top = Router.GetCurrentRoute();
+		Transform dialog = top != null && top.type == RouteType.Dialog && top.uiObject ? top.uiObject.transform : null;
+		return Engine.ActiveObjects().LastOrDefault(go => (dialog == null || go.transform == dialog || IsUnder(go.transform, dialog))
+			&& (go.name == nameOrLabel || go.GetComponent<Text>() != null && go.GetComponent<Text>().text == nameOrLabel));
+	}
+
+	static bool IsUnder(Transform t, Transform ancestor)
+	{
+		for (t = t.parent; t != null; t = t.parent)
+			if (t == ancestor)
+				return true;
+		return false;
 	}
 
 	/// <summary>Runs one typed command; false when the game should end.</summary>
