@@ -17,7 +17,7 @@ public static class Scenes
 	public static void Register()
 	{
 		Engine.RegisterScene("Loading", Loading);
-		Engine.RegisterScene("MainScene", Main);
+		Engine.RegisterScene("MainScene", MainScene);
 	}
 
 	static IEnumerable<GameObject> Loading()
@@ -30,7 +30,7 @@ public static class Scenes
 		return new[] { loading };
 	}
 
-	static IEnumerable<GameObject> Main()
+	static IEnumerable<GameObject> MainScene()
 	{
 		var roots = new List<GameObject>();
 		var prefabs = new Prefabs();

@@ -88,7 +88,7 @@ public abstract class Play : IDisposable
 					{
 						NetworkStream stream = client.GetStream();
 						var buffer = new byte[4096];
-						stream.Read(buffer, 0, buffer.Length);
+						stream.ReadAtLeast(buffer, 1, false);
 						byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok");
 						stream.Write(answer, 0, answer.Length);
 					}

@@ -406,7 +406,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.IsInitOnly && !typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(f.FieldType))
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly && !typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(f.FieldType))
 						continue;
 					if (typeof(Delegate).IsAssignableFrom(f.FieldType))
 						continue;
