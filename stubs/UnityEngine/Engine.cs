@@ -148,19 +148,7 @@ namespace UnityEngine
 		/// <summary>Live behaviours in hierarchy order.</summary>
 		static List<Behaviour> Behaviours()
 		{
-			var list = new List<Behaviour>();
-			foreach (GameObject root in roots.ToList())
-				Collect(root, list);
-			return list;
-		}
-
-		static void Collect(GameObject go, List<Behaviour> list)
-		{
-			if (!go.activeInHierarchy)
-				return;
-			list.AddRange(go.components.OfType<Behaviour>());
-			foreach (Transform child in go.transform)
-				Collect(child.gameObject, list);
+			return ActiveObjects().SelectMany(go => go.components.OfType<Behaviour>()).ToList();
 		}
 
 		/// <summary>
