@@ -15,7 +15,7 @@ public class JSONObject
 	public List<string> keys = new List<string>();
 	public string str;
 	public float n;
-	public bool b;
+	bool b;
 
 	public JSONObject(Type t)
 	{

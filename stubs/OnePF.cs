@@ -32,7 +32,6 @@ namespace OnePF
 
 	public class SkuDetails
 	{
-		public string Sku { get; internal set; }
 		public string Price { get; internal set; }
 	}
 
@@ -52,7 +51,7 @@ namespace OnePF
 			{
 				string price;
 				if (OpenIAB.catalogue.TryGetValue(sku, out price))
-					details[sku] = new SkuDetails { Sku = sku, Price = price };
+					details[sku] = new SkuDetails { Price = price };
 				if (OpenIAB.granted.Contains(sku))
 					purchases.Add(sku);
 			}

@@ -18,7 +18,7 @@ namespace UnityEngine
 		public float farClipPlane = 1000;
 
 		/// <summary>The enabled camera tagged MainCamera.</summary>
-		public static Camera main { get { return allCameras.FirstOrDefault(c => c.tag == "MainCamera"); } }
+		public static Camera main { get { return allCameras.FirstOrDefault(c => c.gameObject.tag == "MainCamera"); } }
 
 		public static Camera[] allCameras
 		{

@@ -172,7 +172,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return owner; } internal set { owner = value; } }
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
@@ -198,8 +197,6 @@ namespace UnityEngine
 				Engine.Refresh(gameObject, false);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return enabledState; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -223,7 +220,7 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 		public Vector3 eulerAngles;
 
-		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+		public Transform parent { get { return parentTransform; } }
 		public int childCount { get { return children.Count; } }
 
 		public Transform GetChild(int index) { return children[index]; }
