@@ -104,6 +104,7 @@ public class JobTests : Play
 		string reversed = new string(first.Reverse().ToArray());
 		Spell(reversed);
 		Assert.Equal(new Color32(242, 12, 32, 180), ResultColor());
+		Assert.Contains("Vibrate", logs);
 		Click("ClearButton");
 		Assert.Equal(first.Length, Letters().Count);
 		Assert.Equal("", TextOf("ResultText"));
