@@ -87,8 +87,11 @@ public abstract class Play : IDisposable
 					using (TcpClient client = listener.AcceptTcpClient())
 					{
 						NetworkStream stream = client.GetStream();
+						var request = new StringBuilder();
 						var buffer = new byte[4096];
-						stream.ReadAtLeast(buffer, 1, false);
+						int read;
+						while (!request.ToString().Contains("\r\n\r\n") && (read = stream.Read(buffer, 0, buffer.Length)) > 0)
+							request.Append(Encoding.ASCII.GetString(buffer, 0, read));
 						byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok");
 						stream.Write(answer, 0, answer.Length);
 					}
