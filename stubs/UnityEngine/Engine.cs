@@ -447,25 +447,33 @@ namespace UnityEngine
 
 		static readonly Vector2 screenCenter = new Vector2(Screen.width / 2f, Screen.height / 2f);
 
+		/// <summary>
+		/// The nearest object up from the pressed one that has a handler of type T; null while input is
+		/// blocked or the pressed object is not active.
+		/// </summary>
+		static Transform Nearest<T>(GameObject target)
+		{
+			if (!InputEnabled || !target || !target.activeInHierarchy)
+				return null;
+			Transform t = target.transform;
+			while (t != null && t.GetComponents<T>().Length == 0)
+				t = t.parent;
+			return t;
+		}
+
 		/// <summary>A click on the object goes to the nearest object up from it that handles clicks.</summary>
 		public static bool Click(GameObject target)
 		{
-			if (!InputEnabled || !target || !target.activeInHierarchy)
+			Transform t = Nearest<IPointerClickHandler>(target);
+			if (t == null)
 				return false;
-			for (Transform t = target.transform; t != null; t = t.parent)
-			{
-				IPointerClickHandler[] handlers = t.GetComponents<IPointerClickHandler>();
-				if (handlers.Length == 0)
-					continue;
-				var selectable = t.GetComponent<UnityEngine.UI.Selectable>();
-				if (selectable != null && !selectable.interactable)
-					return false;
-				var data = new PointerEventData { position = screenCenter, pointerPressRaycast = new RaycastResult { gameObject = target } };
-				foreach (IPointerClickHandler h in handlers)
-					Deliver(() => h.OnPointerClick(data));
-				return true;
-			}
-			return false;
+			var selectable = t.GetComponent<UnityEngine.UI.Selectable>();
+			if (selectable != null && !selectable.interactable)
+				return false;
+			var data = new PointerEventData { position = screenCenter, pointerPressRaycast = new RaycastResult { gameObject = target } };
+			foreach (IPointerClickHandler h in t.GetComponents<IPointerClickHandler>())
+				Deliver(() => h.OnPointerClick(data));
+			return true;
 		}
 
 		/// <summary>
@@ -475,27 +483,21 @@ namespace UnityEngine
 		/// </summary>
 		public static bool Drag(GameObject target, float dx)
 		{
-			if (!InputEnabled || !target || !target.activeInHierarchy)
+			Transform t = Nearest<IDragHandler>(target);
+			if (t == null)
 				return false;
-			for (Transform t = target.transform; t != null; t = t.parent)
+			const int moves = 4;
+			var data = new PointerEventData { position = screenCenter, pointerPressRaycast = new RaycastResult { gameObject = target } };
+			for (int i = 1; i <= moves; i++)
 			{
-				IDragHandler[] handlers = t.GetComponents<IDragHandler>();
-				if (handlers.Length == 0)
-					continue;
-				const int moves = 4;
-				var data = new PointerEventData { position = screenCenter, pointerPressRaycast = new RaycastResult { gameObject = target } };
-				for (int i = 1; i <= moves; i++)
-				{
-					data.delta = new Vector2(dx / moves, 0);
-					data.position = screenCenter + new Vector2(dx * i / moves, 0);
-					foreach (IDragHandler h in handlers)
-						Deliver(() => h.OnDrag(data));
-				}
-				foreach (IEndDragHandler h in t.GetComponents<IEndDragHandler>())
-					Deliver(() => h.OnEndDrag(data));
-				return true;
+				data.delta = new Vector2(dx / moves, 0);
+				data.position = screenCenter + new Vector2(dx * i / moves, 0);
+				foreach (IDragHandler h in t.GetComponents<IDragHandler>())
+					Deliver(() => h.OnDrag(data));
 			}
-			return false;
+			foreach (IEndDragHandler h in t.GetComponents<IEndDragHandler>())
+				Deliver(() => h.OnEndDrag(data));
+			return true;
 		}
 
 		static void Deliver(Action action)
