@@ -163,6 +163,16 @@ public class RuleTests : Play
 		var translations = new DataService("en_ru.db");
 		Assert.Equal("кот#кошка", translations.GetTranslation("cat"));
 		Assert.Equal("", translations.GetTranslation("unknown"));
+		foreach (var (words, dictionary) in new[] { (nouns, translations), (new DataService("ru.db"), new DataService("ru_en.db")) })
+		{
+			for (int level = 1; level <= 100; level++)
+			{
+				string[] levelWords = words.GetLevel(level).Select(n => n.noun).Distinct().ToArray();
+				Assert.Equal(GameHelper.GetWordCount(level), words.GetLevel(level).Count());
+				Assert.Equal(GameHelper.GetWordCount(level), levelWords.Length);
+				Assert.All(levelWords, word => Assert.NotEqual("", dictionary.GetTranslation(word)));
+			}
+		}
 	}
 
 	[Fact]
