@@ -31,6 +31,7 @@ public class AdMob : MonoBehaviour {
 	/// </summary>
 	public void EnableBanners() {
 		if (!PlayerPrefsEncypted.getInstance().removeAds) {
+			DeleteBunners();
 			bannerPanel.SetActive(true);
             hidePanel = false;
             AdRequest request = new AdRequest.Builder().Build();

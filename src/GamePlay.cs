@@ -306,7 +306,7 @@ class GamePlay : MonoBehaviour {
 
         Image imageStyle = child.GetComponent<Image>();
         if (color.Equals(Color.white)) {
-            imageStyle.color = colors[random.Next(0, colors.Length - 1)];
+            imageStyle.color = colors[random.Next(0, colors.Length)];
         } else {
             imageStyle.color = color;
         }
@@ -545,6 +545,8 @@ class GamePlay : MonoBehaviour {
                 skipPos = 0;
                 skipWords = true;
             }
+        } else if (currentWordItem.result != WordItem.WordResult.SKIP) {
+            skipWordsList.RemoveAt(--skipPos);
         }
         if (skipWords) {
             if (skipPos >= skipWordsList.Count) {

@@ -41,7 +41,7 @@ public class GameSettings {
 
     public void Load() {
         musicEnable = (PlayerPrefs.GetInt(MUSIC_ENABLE_KEY, 1) == 1) ? true : false;
-        musicVolume = PlayerPrefs.GetFloat(MUSIC_VOLUME_KEY, 1.0f);
+        musicVolume = PlayerPrefs.GetFloat(MUSIC_VOLUME_KEY, 0.5f);
         sfxEnable = (PlayerPrefs.GetInt(SFX_ENABLE_KEY, 1) == 1) ? true : false;
         sfxVolume = PlayerPrefs.GetFloat(SFX_VOLUME_KEY, 1.0f);
         vibrEnable = (PlayerPrefs.GetInt(VIBRATION_ENABLE_KEY, 1) == 1) ? true : false;

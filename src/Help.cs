@@ -348,10 +348,9 @@ public class Help : MonoBehaviour
         children.localPosition = new Vector2(pnt.x, pnt.y);
         children.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         Image image = obj.GetComponent<Image>();
-        // White means "no colour chosen yet", and a random palette colour is drawn. The upper
-        // bound of Random.Next is exclusive, so the index runs from 0 to Length-2.
+        // White means "no colour chosen yet", and a random palette colour is drawn.
         if (color.Equals(Color.white))
-            image.color = colors[random.Next(0, colors.Length - 1)];
+            image.color = colors[random.Next(0, colors.Length)];
         else
             image.color = color;
 
@@ -681,7 +680,7 @@ public class Help : MonoBehaviour
         Vector2 pos = rect.localPosition;
         Vector2 needPos = pos + new Vector2(dx, 0);
         stateMashine.AddState(new StateMoveTransform(needPos, pos, speed, rect));
-        stateMashineSecond.AddState(new StateAction(() => { FirstTextObj.SetActive(false); }));
+        stateMashineSecond.AddState(new StateAction(() => { textObject.SetActive(false); }));
     }
 
     private void ShowMarkImageWithWait(Vector2 position)

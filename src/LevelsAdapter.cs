@@ -41,7 +41,7 @@ public class LevelsAdapter : MonoBehaviour
 		{
 			levelsView.levelsAvailable = PlayerPrefsEncypted.getInstance().maxLevel;
 			levelsView.Build ();
-			levelsView.OnLevelSelected += (number) => {
+			levelsView.OnLevelSelected = (number) => {
 				StaticVariables.curLevel = number;
 				StaticVariables.startLevel = true;
 				routerAdapter.PushAnimated(GamePlayObject,ANIM_MODE.DOWN,0.3f);;

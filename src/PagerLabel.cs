@@ -21,7 +21,7 @@ public class PagerLabel : MonoBehaviour
 		}
 
 		txt = gameObject.GetComponent<Text>();
-		OnPageChanged( pager.startingPage );
+		OnPageChanged( pager != null ? pager.startingPage : 0 );
 	}
 	
 	void OnPageChanged( int index )

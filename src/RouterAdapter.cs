@@ -278,11 +278,13 @@ public class RouterAdapter : MonoBehaviour
     /// </summary>
     public void Push ( GameObject uiObject ){
         IRouteHandler handler = uiObject.GetComponent<IRouteHandler>();
-        if (handler != null)
-            handler.OnFirstOpenEvent();
         AnimationParameters parameters = uiObject.GetComponent<AnimationParameters>();
         if (parameters == null || parameters.AnimMode == ANIM_MODE.NONE)
+        {
+            if (handler != null)
+                handler.OnFirstOpenEvent();
             Router.Push(uiObject.transform.name);
+        }
         else
         {
             PushAnimated(uiObject, parameters.AnimMode, parameters.AnimSpeed);

@@ -27,9 +27,9 @@ public class Share : MonoBehaviour {
 		if (Application.platform == RuntimePlatform.Android)
         {
 			// The path climbs four levels from the app's persistent data folder to reach the
-			// shared DCIM folder; the album folder is not created here, so saving fails if it is
-			// missing.
+			// shared DCIM folder; the album folder is created when it is missing.
 			string path = Path.GetFullPath( Application.persistentDataPath + "/../../../../DCIM/" + albumName + "/" + file );
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			saveScreen(path);
 			AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
 			AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
@@ -93,10 +93,16 @@ public class Share : MonoBehaviour {
         RenderTexture.active = null;
         Destroy(RT);
 		byte[] bytes = screenShot.EncodeToPNG();
-		File.WriteAllBytes(filename, bytes);
-		// The banner and viewport are restored only if writing the file succeeded; an exception
-		// leaves them changed.
-		BannerPanel.SetActive(true);
-		Camera.main.rect = screenRect;
+		Destroy(screenShot);
+		// The banner and viewport are restored even when writing the file fails.
+		try
+		{
+			File.WriteAllBytes(filename, bytes);
+		}
+		finally
+		{
+			BannerPanel.SetActive(true);
+			Camera.main.rect = screenRect;
+		}
 	}
 }

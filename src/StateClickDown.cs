@@ -33,7 +33,7 @@ public class StateClickDown : StateBasic
             {
                 // Normalised progress: 0.1 s in gives 0.5. Lerp clamps, so the last frame lands
                 // exactly on endPos.
-                elapsedTime = (Time.timeSinceLevelLoad - time) / transitionDuration;
+                elapsedTime = (Time.timeSinceLevelLoad - time - pauseTime) / transitionDuration;
 
                 StateTransform.localPosition = Vector2.Lerp(initPos, endPos, elapsedTime);
                 StateTransform.localScale = Vector2.Lerp(new Vector2(1.8f, 1.7f), new Vector2(1.65f, 1.55f), elapsedTime);

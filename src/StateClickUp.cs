@@ -29,7 +29,7 @@ public class StateClickUp : StateBasic
         {
             if (!isPaused(stateMashine))
             {
-                elapsedTime = (Time.timeSinceLevelLoad - time) / transitionDuration;
+                elapsedTime = (Time.timeSinceLevelLoad - time - pauseTime) / transitionDuration;
 
                 StateTransform.localPosition = Vector2.Lerp(endPos, initPos, elapsedTime);
                 // Restores the scale that StateClickDown shrinks, from (1.65, 1.55) back to (1.8,

@@ -63,8 +63,7 @@ public class StateMashineTutorial : MonoBehaviour
     {
         if (stage < stateList.Count)
         {
-            StartCoroutine(stateList[stage].Update(this));
-            stage++;
+            StartCoroutine(stateList[stage++].Update(this));
         }
         else
         {

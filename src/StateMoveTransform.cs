@@ -69,7 +69,7 @@ public class StateMoveTransform : StateBasic
             if (!isPaused(stateMashine))
             {
                 // Paused time is subtracted, so paused frames do not move the transform.
-                elapsedTime = (Time.timeSinceLevelLoad - time - pauseTime) / transitionDuration;
+                elapsedTime = transitionDuration > 0 ? (Time.timeSinceLevelLoad - time - pauseTime) / transitionDuration : 1;
 
                 StateTransform.localPosition = Vector2.Lerp(StartPos, EndPos, elapsedTime);
             }

@@ -85,6 +85,9 @@ public class JobTests : Play
 		Assert.Equal(97, Engine.ActiveObjects().Count(go => go.name == "LevelLocked(Clone)"));
 		Assert.Equal("1/7", TextOf("PageLabel"));
 		Assert.Equal("Levels passed 2/100", TextOf("LevelsProgressText"));
+		Back();
+		Click("PlayButton");
+		Assert.Single(Component<LevelsView>("Canvas/Pages/Levels/LevelsView").OnLevelSelected.GetInvocationList());
 		Assert.True(Engine.Drag(Find("2"), -700));
 		Host.Settle();
 		Assert.Equal("2/7", TextOf("PageLabel"));
@@ -131,6 +134,18 @@ public class JobTests : Play
 		Assert.Equal(StaticVariables.curScore, RecordsTable.getInstance().GetRecord(1));
 		Assert.True(StaticVariables.curScore > 0);
 		Assert.Equal(4, StaticVariables.wordsStatistic.Count);
+
+		Click("ReplayButton");
+		Spell(Word());
+		Host.Settle();
+		Click("SkipButton");
+		Click("SkipButton");
+		Spell(Word());
+		Host.Settle();
+		string skippedTwice = Word();
+		Click("SkipButton");
+		Assert.Equal(skippedTwice, Word());
+		PlayThrough();
 	}
 
 	[Fact]
@@ -297,8 +312,8 @@ public class JobTests : Play
 	{
 		Start();
 		Click("OptionsButton");
-		Assert.Equal("100%", TextOf("MusicVolumePercents"));
-		Assert.True(Engine.Drag(Find("MusicVolume"), -200));
+		Assert.Equal("50%", TextOf("MusicVolumePercents"));
+		Assert.True(Engine.Drag(Find("MusicVolume"), 200));
 		Host.Settle();
 		Assert.Equal("75%", TextOf("MusicVolumePercents"));
 		AudioSource music = Component<AudioSource>("MusicScript");
@@ -368,6 +383,10 @@ public class JobTests : Play
 		Assert.True(GameObject.Find("Banner Camera").activeSelf);
 		BannerView pauseBanner = Private<BannerView>(adMob, "pauseBannerView");
 		Assert.False(pauseBanner.IsShown);
+		BannerView bottomBanner = Private<BannerView>(adMob, "bottomBannerView");
+		Engine.ApplicationPause(false);
+		Assert.False(bottomBanner.IsShown);
+		pauseBanner = Private<BannerView>(adMob, "pauseBannerView");
 		typeof(AdMob).GetField("interstitialShowTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(adMob, DateTime.Now.AddSeconds(-1));
 		StartLevel(1);
 		Click("PauseButton");

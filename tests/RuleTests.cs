@@ -232,6 +232,23 @@ public class RuleTests : Play
 	}
 
 	[Fact]
+	public void StateMashineTutorial_goes_past_states_that_end_at_once()
+	{
+		Start();
+		var go = new GameObject("Machine");
+		StateMashineTutorial machine = go.AddComponent<StateMashineTutorial>();
+		RectTransform rect = (RectTransform)go.transform;
+		bool done = false;
+		machine.AddState(new StateWait(0));
+		machine.AddState(new StateMoveTransform(new Vector2(5, 5), new Vector2(5, 5), 1000, rect));
+		machine.AddState(new StateAction(() => { done = true; }));
+		machine.StartMashine();
+		Host.Run(1);
+		Assert.True(done);
+		Assert.Equal(new Vector3(5, 5, 0), rect.localPosition);
+	}
+
+	[Fact]
 	public void UIDisableInput_counts_disables_and_only_the_last_enable_frees_input()
 	{
 		Start();
