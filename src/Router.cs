@@ -9,21 +9,21 @@ using UnityEngine.UI;
 /// </summary>
 public static class Router
 {
-    static string  defaulRoute;
+    static string  defaultRoute;
     static string  exitRoute;
     static Dictionary<string, Route> routes = new Dictionary<string, Route>();
     static List<Route> backStack = new List<Route>();
             
     /// <summary>
     /// Replaces any earlier registration and resets the stack to just the default route, shown at
-    /// once; throws if defaulRoute is not a key in routes.
+    /// once; throws if defaultRoute is not a key in routes.
     /// </summary>
-    public static void Init ( Dictionary<string, Route> routes, string defaulRoute, string exitRoute ){
+    public static void Init ( Dictionary<string, Route> routes, string defaultRoute, string exitRoute ){
         Router.routes = routes;
-        Router.defaulRoute = defaulRoute;
+        Router.defaultRoute = defaultRoute;
         Router.exitRoute = exitRoute;
         backStack.Clear ( );
-        Route route = routes[defaulRoute];
+        Route route = routes[defaultRoute];
         backStackInsert(route);
         Show (route);
     }
@@ -238,7 +238,7 @@ public static class Router
     /// Computes which screens would slide out and in for a push without changing the stack; null
     /// when the name is unknown.
     /// </summary>
-    public static AnimatedProutes GetAnimatedRoutesOnPush(string name ) {
+    public static AnimatedRoutes GetAnimatedRoutesOnPush(string name ) {
         if (routes.ContainsKey(name))
         {
             List<Route> outgoing = new List<Route>();
@@ -260,7 +260,7 @@ public static class Router
             }
             List<Route> incoming = new List<Route>();
             incoming.Add(pushingRoute);
-            return new AnimatedProutes(incoming, outgoing);
+            return new AnimatedRoutes(incoming, outgoing);
         }
         return null;
     }
@@ -269,12 +269,12 @@ public static class Router
     /// Only updates the stack; visibility was already handled by the animation. outRoute is not
     /// used.
     /// </summary>
-    public static void PushAninmatedRoute(Route inRoute, Route outRoute)
+    public static void PushAnimatedRoute(Route inRoute, Route outRoute)
     {
         backStackInsert(inRoute);
     }
 
-    public static void PushFirstAninmatedRoute(Route inRoute, Route outRoute = null)
+    public static void PushFirstAnimatedRoute(Route inRoute, Route outRoute = null)
     {
         backStack.Clear();
         backStackInsert(inRoute);
@@ -284,7 +284,7 @@ public static class Router
     /// A null outRoute means nothing was on top to pop, which is treated like Back on the last
     /// screen.
     /// </summary>
-    public static void PopAninmatedRoute(Route inRoute, Route outRoute)
+    public static void PopAnimatedRoute(Route inRoute, Route outRoute)
     {
         if (outRoute != null)
             backStackRemove(outRoute);
@@ -301,7 +301,7 @@ public static class Router
     /// Returns (null, null) when only one screen is left, which callers take as a request for the
     /// exit route; null when the stack is empty.
     /// </summary>
-    public static AnimatedProutes GetAnimatedRoutesOnPop()
+    public static AnimatedRoutes GetAnimatedRoutesOnPop()
     {
         int size = backStack.Count;
         if (size > 1)
@@ -325,17 +325,17 @@ public static class Router
             }
             List<Route> outgoing = new List<Route>();
             outgoing.Add(currentRoute);
-            return new AnimatedProutes(incoming, outgoing);
+            return new AnimatedRoutes(incoming, outgoing);
         }
         else if (size == 1)
-            return new AnimatedProutes(null, null);
+            return new AnimatedRoutes(null, null);
         return null;
     }
 }
 
-public class AnimatedProutes
+public class AnimatedRoutes
 {
-    public AnimatedProutes(List<Route> incoming, List<Route> outgoing)
+    public AnimatedRoutes(List<Route> incoming, List<Route> outgoing)
     {
         Incoming = incoming;
         Outgoing = outgoing;

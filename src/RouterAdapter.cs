@@ -28,8 +28,8 @@ public class RouterAdapter : MonoBehaviour
     private ANIM_MODE AnimMode;
     private float AnimTime;
     private float AnimSpeed;
-    private AnimatedProutes animatedRoutes;
-    private bool isAnimeted;
+    private AnimatedRoutes animatedRoutes;
+    private bool isAnimated;
     private Vector2 direction;
     private float progress;
     private bool isAnimationStart;
@@ -57,7 +57,7 @@ public class RouterAdapter : MonoBehaviour
 
     public void Start()
     {
-        this.isAnimeted = false;
+        this.isAnimated = false;
         this.isAnimationStart = false;
         this.isAnimationEnd = false;
     }
@@ -137,7 +137,7 @@ public class RouterAdapter : MonoBehaviour
 				IRouteConfig routeConfig = currentRoute.uiObject.GetComponent<IRouteConfig>();
 				routeConfig.OnEscapeEvent(this);
 			}
-			else if ( isAnimeted ) {
+			else if ( isAnimated ) {
                 stopAnimation();
                 Router.Pop();
             }
@@ -148,7 +148,7 @@ public class RouterAdapter : MonoBehaviour
 		}
         // Animation runs on flags: the start is set up on the first frame after a request, and the
         // end runs on the frame after the last movement.
-        if (isAnimeted)
+        if (isAnimated)
         {
             if (isAnimationStart)
             {
@@ -187,7 +187,7 @@ public class RouterAdapter : MonoBehaviour
     /// </summary>
     private void endAnimation()
     {
-        this.isAnimeted = false;
+        this.isAnimated = false;
         this.isAnimationEnd = false;
         List<Route> outgoing = this.animatedRoutes.Outgoing;
         for (int i = 0; i < outgoing.Count; i++)
@@ -229,7 +229,7 @@ public class RouterAdapter : MonoBehaviour
     /// </summary>
     private void stopAnimation()
     {
-        if (isAnimeted)
+        if (isAnimated)
         {
             Vector3 movement = new Vector3(progress * direction.x, progress * direction.y, 0f);
             moveAnimatedObjects(movement);
@@ -317,7 +317,7 @@ public class RouterAdapter : MonoBehaviour
             if (animatedRoutes.Outgoing != null)
             {
                 this.setAnimationParameters(ANIM_MODE.UP, 0.3f);
-                onEndAnimation = new EndAnimationHandler(Router.PushFirstAninmatedRoute);
+                onEndAnimation = new EndAnimationHandler(Router.PushFirstAnimatedRoute);
                 this.setStartAnimation();
             }
         }
@@ -338,13 +338,13 @@ public class RouterAdapter : MonoBehaviour
             if (animatedRoutes.Outgoing != null)
             {
                 this.setAnimationParameters(animationMode, animationTime);
-                onEndAnimation = new EndAnimationHandler(Router.PushAninmatedRoute);
+                onEndAnimation = new EndAnimationHandler(Router.PushAnimatedRoute);
                 this.setStartAnimation();
             }
             else
             {
                 // Passes a null route to the stack update.
-                Router.PushAninmatedRoute(null, null);
+                Router.PushAnimatedRoute(null, null);
             }
         }
         else
@@ -390,7 +390,7 @@ public class RouterAdapter : MonoBehaviour
                 else
                 {
                     this.setAnimationParameters(currentRoute.animationMode, currentRoute.animationTime);
-                    onEndAnimation = new EndAnimationHandler(Router.PopAninmatedRoute);
+                    onEndAnimation = new EndAnimationHandler(Router.PopAnimatedRoute);
                     this.setStartAnimation();
                 }
             }
@@ -409,7 +409,7 @@ public class RouterAdapter : MonoBehaviour
 
     void setStartAnimation()
     {
-        this.isAnimeted = true;
+        this.isAnimated = true;
         this.isAnimationStart = true;
         this.isAnimationEnd = false;
     }
