@@ -50,7 +50,7 @@ public class AboutDialog : MonoBehaviour {
 				adMob.EnableBanners ();
 			} else {
 				PlayerPrefsEncypted.getInstance ().removeAds = true;
-				adMob.DisableBunners ();
+				adMob.DisableBanners ();
 			}
 			PlayerPrefsEncypted.getInstance ().Save ();
 			// Clearing after a match lets the next code be entered from scratch; a sequence that

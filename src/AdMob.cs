@@ -13,7 +13,7 @@ public class AdMob : MonoBehaviour {
 	public float interstitialTimeIntervalMinutes = 1f;
 	private DateTime interstitialShowTime = DateTime.Now;
 
-    private bool showPauseBunner = false;
+    private bool showPauseBanner = false;
     private bool hidePanel = false;
 
     void Start()
@@ -31,7 +31,7 @@ public class AdMob : MonoBehaviour {
 	/// </summary>
 	public void EnableBanners() {
 		if (!PlayerPrefsEncypted.getInstance().removeAds) {
-			DeleteBunners();
+			DeleteBanners();
 			bannerPanel.SetActive(true);
             hidePanel = false;
             AdRequest request = new AdRequest.Builder().Build();
@@ -59,7 +59,7 @@ public class AdMob : MonoBehaviour {
             {
                 // The pause banner is shown as soon as it loads, so it is hidden again unless
                 // ShowPauseBanner was called first.
-                if (!showPauseBunner) {
+                if (!showPauseBanner) {
                     pauseBannerView.Hide();
                 }
             };
@@ -74,7 +74,7 @@ public class AdMob : MonoBehaviour {
             interstitialBannerView.LoadAd(request);
 
 			// The first interstitial is allowed only after one full interval from this point.
-			interstitialShowTime = DateTime.Now.AddMinutes ((double)interstitialTimeIntervalMinutes);
+			interstitialShowTime = DateTime.Now.AddMinutes (interstitialTimeIntervalMinutes);
 		} else {
 			bannerPanel.SetActive(false);
 		}
@@ -84,27 +84,27 @@ public class AdMob : MonoBehaviour {
 	/// Besides removing the ads, gives the main camera the full screen back and turns off the
 	/// banner camera.
 	/// </summary>
-	public void DisableBunners() {
-		DeleteBunners ();
+	public void DisableBanners() {
+		DeleteBanners ();
         Camera.main.rect = new Rect(0.0f, 0.0f, 1.0f, 1.0f);
         bannerCamera.gameObject.SetActive(false);
 	}
 
 	public void HidePauseBanner() {
-		showPauseBunner = false;
+		showPauseBanner = false;
 		if (pauseBannerView != null) {
 			pauseBannerView.Hide();
 		}
 	}
 
 	public void ShowPauseBanner() {
-		showPauseBunner = true;
+		showPauseBanner = true;
 		if (pauseBannerView != null) {
 			pauseBannerView.Show();
 		}
 	}
 	
-	public void DeleteBunners() {
+	public void DeleteBanners() {
 		if (bottomBannerView != null) {
 			bottomBannerView.Hide ();
 			bottomBannerView.Destroy ();
@@ -122,7 +122,7 @@ public class AdMob : MonoBehaviour {
 	/// All conditions must hold, and the current time must be strictly after the earliest allowed
 	/// show time.
 	/// </summary>
-	public bool IsPosibleToShowInterstitial() {
+	public bool IsPossibleToShowInterstitial() {
 		return !PlayerPrefsEncypted.getInstance ().removeAds &&
             interstitialBannerView != null && 
             interstitialBannerView.IsLoaded() && 
@@ -130,14 +130,14 @@ public class AdMob : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Assumes IsPosibleToShowInterstitial returned true, since the interstitial must exist. The
+	/// Assumes IsPossibleToShowInterstitial returned true, since the interstitial must exist. The
 	/// flag tells OnApplicationPause that the coming pause belongs to the ad.
 	/// </summary>
 	public void ShowInterstitial() {
         Debug.Log("Show Interstitial");
 		StaticVariables.interstitialBanner = true;
 		interstitialBannerView.Show ();
-		interstitialShowTime = DateTime.Now.AddMinutes ((double)interstitialTimeIntervalMinutes);
+		interstitialShowTime = DateTime.Now.AddMinutes (interstitialTimeIntervalMinutes);
 	}
 
     void Update()
@@ -159,7 +159,7 @@ public class AdMob : MonoBehaviour {
         {
             if (pause)
             {
-                DeleteBunners();
+                DeleteBanners();
             }
             else
             {

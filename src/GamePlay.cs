@@ -513,7 +513,7 @@ class GamePlay : MonoBehaviour {
     }
 
     private void newLevel() {
-        if (adMob.IsPosibleToShowInterstitial()) {
+        if (adMob.IsPossibleToShowInterstitial()) {
             adMob.ShowInterstitial();
             showLevelCompleted();
         } else {

@@ -98,7 +98,7 @@ public class OpenIABManager : MonoBehaviour
                 if (_inventory.HasPurchase("remove_ads") && !PlayerPrefsEncypted.getInstance().removeAds)
                 {
                     PlayerPrefsEncypted.getInstance().removeAds = true;
-                    adMob.DisableBunners();
+                    adMob.DisableBanners();
                     IsRemoveAds = true;
                     if (onRemoveADSValueChanged != null) onRemoveADSValueChanged(IsRemoveAds);
                     isUpdate = true;
@@ -181,7 +181,7 @@ public class OpenIABManager : MonoBehaviour
             PlayerPrefsEncypted.getInstance().removeAds = true;
             PlayerPrefsEncypted.getInstance().Save();
             IsRemoveAds = true;
-            adMob.DisableBunners();
+            adMob.DisableBanners();
             if (onRemoveADSValueChanged != null) onRemoveADSValueChanged(IsRemoveAds);
             routerAdapter.Push(RemoveAdsDialog);
         }
