@@ -179,7 +179,7 @@ class GamePlay : MonoBehaviour {
             if (resultTextString.Length == Word.Length) {
                 startNewWord();
             } else {
-                resetResultBackgroudColor();
+                resetResultBackgroundColor();
             }
         }
     }
@@ -251,23 +251,23 @@ class GamePlay : MonoBehaviour {
         }
     }
 
-    private void setResultBackgroudColorBlue() {
+    private void setResultBackgroundColorBlue() {
         resultPanelImage.color = new Color32(0, 103, 234, 180);
     }
 
-    private void setResultBackgroudColorRed() {
+    private void setResultBackgroundColorRed() {
         resultPanelImage.color = new Color32(242, 12, 32, 180);
     }
 
-    private void setResultBackgroudColorGreen() {
+    private void setResultBackgroundColorGreen() {
         resultPanelImage.color = new Color32(0, 173, 0, 180);
     }
 
-    private void resetResultBackgroudColor() {
+    private void resetResultBackgroundColor() {
         resultPanelImage.color = new Color32(3, 217, 214, 180);
     }
 
-    private void setResultBackgrounColorOrange() {
+    private void setResultBackgroundColorOrange() {
         resultPanelImage.color = new Color32(195, 77, 10, 255);
     }
 
@@ -403,7 +403,7 @@ class GamePlay : MonoBehaviour {
             Score = 0;
             totalTime = 0;
             StaticVariables.wordsStatistic.Clear();
-            resetResultBackgroudColor();
+            resetResultBackgroundColor();
 
             progressBar.initMaxValue = wordCount;
             progressBar.MaxValue = wordCount;
@@ -440,18 +440,18 @@ class GamePlay : MonoBehaviour {
                 setStatistic(WordItem.WordResult.GOOD);
                 Progress++;
                 Debug.Log(string.Format("Good word: {0}", WordOutput));
-                setResultBackgroudColorGreen();
+                setResultBackgroundColorGreen();
                 StartCoroutine(prepareForNewWordWithTimeout());
             } else if (wordAnagrams.Contains(WordOutput)) {
                 setStatistic(WordItem.WordResult.ANAGRAM);
                 currentWordItem.anagram = WordOutput;
                 Progress++;
                 Debug.Log(string.Format("Anagram word: {0} to: {1}", WordOutput, Word));
-                setResultBackgroudColorBlue();
+                setResultBackgroundColorBlue();
                 StartCoroutine(prepareForNewWordWithTimeout());
             } else {
                 Debug.Log(string.Format("Wrong word: {0} good: {1}", WordOutput, Word));
-                setResultBackgroudColorRed();
+                setResultBackgroundColorRed();
             }
 
         }
@@ -463,7 +463,7 @@ class GamePlay : MonoBehaviour {
         yield return new WaitForSeconds(newWordTimeout);
         timeStarted = true;
         UIDisableInput.Enable(true);
-        resetResultBackgroudColor();
+        resetResultBackgroundColor();
         if (Progress == wordCount) {
             endLevel();
         } else {
@@ -480,7 +480,7 @@ class GamePlay : MonoBehaviour {
 
     private void setStatistic(WordItem.WordResult result) {
         Debug.Log("Span = " + wordTime);
-        int interval = (int)(Mathf.RoundToInt(wordTime));
+        int interval = Mathf.RoundToInt(wordTime);
         Debug.Log("Interval = " + interval);
         int score = GameHelper.GetScore(interval, word.Length);
         totalTime += 1000 * interval;
@@ -616,7 +616,7 @@ class GamePlay : MonoBehaviour {
         currentWordItem.result = WordItem.WordResult.SKIP;
         clearDisplayedLetters();
         resultText.text = currentWordItem.word;
-        setResultBackgrounColorOrange();
+        setResultBackgroundColorOrange();
         StartCoroutine(prepareForNewWordWithTimeout());
     }
 

@@ -278,27 +278,27 @@ public class Help : MonoBehaviour
         meanings = new string[] { local.Strings["Tutorial1Sence"], local.Strings["Tutorial2Sence"], local.Strings["Tutorial3Sence"] };
     }
     #endregion
-    private void setResultBackgroudColorBlue()
+    private void setResultBackgroundColorBlue()
     {
         resultPanelImage.color = new Color32(0, 103, 234, 180);
     }
 
-    private void setResultBackgroudColorRed()
+    private void setResultBackgroundColorRed()
     {
         resultPanelImage.color = new Color32(242, 12, 32, 180);
     }
 
-    private void setResultBackgroudColorGreen()
+    private void setResultBackgroundColorGreen()
     {
         resultPanelImage.color = new Color32(0, 173, 0, 180);
     }
 
-    private void resetResultBackgroudColor()
+    private void resetResultBackgroundColor()
     {
         resultPanelImage.color = new Color32(3, 217, 214, 180);
     }
 
-    private void setResultBackgrounColorOrange()
+    private void setResultBackgroundColorOrange()
     {
         resultPanelImage.color = new Color32(195, 77, 10, 255);
     }
@@ -455,7 +455,7 @@ public class Help : MonoBehaviour
         Score = 0;
         step = 0;
 
-        resetResultBackgroudColor();
+        resetResultBackgroundColor();
         progressBar.initMaxValue = wordCount;
         Progress = 0;
 
@@ -540,8 +540,8 @@ public class Help : MonoBehaviour
                     continueSecondMashine();
                     // '#' in a meaning marks a line break in the hint text.
                     stateMashine.AddState(new StateAction(() => { ToolTips.SetActive(true); ToolTip = 0; toolTipsText.text = currentWordItem.meaning.Replace("#", "\r\n"); } ));
-                    // The pointer is reparented into the hint popup so it draws above it. Line 508
-                    // moves it back under the letter panel.
+                    // The pointer is reparented into the hint popup so it draws above it. The
+                    // StateChangeParent after the OK click moves it back under the letter panel.
                     stateMashine.AddState(new StateChangeParent(fingerRectTransform, ToolTipsTextParent.GetComponent<RectTransform>()));
                     stateMashine.AddState(new StateMoveTransform(fingerPos, 1000.0f, fingerRectTransform));
                     stateMashine.AddState(new StateWait(3.0f));
@@ -743,7 +743,7 @@ public class Help : MonoBehaviour
         {
             Progress++;
             step++;
-            setResultBackgroudColorGreen();
+            setResultBackgroundColorGreen();
             StartCoroutine(prepareForNewWordWithTimeout());
         }
         else if (wordAnagrams.Contains(WordOutput))
@@ -751,13 +751,13 @@ public class Help : MonoBehaviour
             currentWordItem.anagram = WordOutput;
             Progress++;
             step++;
-            setResultBackgroudColorBlue();
+            setResultBackgroundColorBlue();
             StartCoroutine(prepareForNewWordWithTimeout());
         }
         else
         {
             Debug.Log(string.Format("Wrong word: {0} good: {1}", WordOutput, Word));
-            setResultBackgroudColorRed();
+            setResultBackgroundColorRed();
         }
     }
 
@@ -800,7 +800,7 @@ public class Help : MonoBehaviour
             yield return null;
         }
 
-        resetResultBackgroudColor();
+        resetResultBackgroundColor();
         // Skips don't raise Progress, so only solved words end the tutorial here. Skipped words
         // still advance step.
         if (Progress == wordCount)
@@ -897,7 +897,7 @@ public class Help : MonoBehaviour
         currentWordItem.result = WordItem.WordResult.SKIP;
         clearDisplayedLetters();
         resultText.text = currentWordItem.word;
-        setResultBackgrounColorOrange();
+        setResultBackgroundColorOrange();
         step++;
         StartCoroutine(prepareForNewWordWithTimeout());
     }
