@@ -39,7 +39,7 @@ public class ButtonsScrollPager : HorizontalScrollPager, IEndDragHandler, IDragH
 		return false;
 	}
 	
-	private void StratDrag( PointerEventData eventData )
+	private void StartDrag( PointerEventData eventData )
 	{
 		// Records only the first drag event of a gesture. buttonHandle clears the flag at the end.
 		if( !startDragFlag )
@@ -64,7 +64,7 @@ public class ButtonsScrollPager : HorizontalScrollPager, IEndDragHandler, IDragH
 	
 	public void OnDrag( PointerEventData eventData )
 	{
-		StratDrag( eventData );
+		StartDrag( eventData );
 		base.OnDrag( eventData );
 	}
 }

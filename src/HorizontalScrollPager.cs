@@ -100,7 +100,7 @@ public class HorizontalScrollPager : MonoBehaviour, IEndDragHandler, IDragHandle
 			for( int i = 0; i < pages; ++i )
 			{
 				// A single page skips the division by zero.
-				float time = pages > 1 ? (float)i / (float)( pages - 1 ) : 0.0f;
+				float time = pages > 1 ? (float)i / ( pages - 1 ) : 0.0f;
 				pagesPositions.Add( Vector3.Lerp( first, last, time ) );
 			}
 		}
@@ -158,13 +158,13 @@ public class HorizontalScrollPager : MonoBehaviour, IEndDragHandler, IDragHandle
 	/// <summary>
 	/// In continuous mode it wraps from the last page to the first. Otherwise it stays put.
 	/// </summary>
-	public void PageNext( bool continiousMode = true )
+	public void PageNext( bool continuousMode = true )
 	{
 		int next = selectedPage + 1;
 
 		if( next >= pages )
 		{
-			if( continiousMode )
+			if( continuousMode )
 			{
 				next = 0;
 			}
@@ -177,13 +177,13 @@ public class HorizontalScrollPager : MonoBehaviour, IEndDragHandler, IDragHandle
 		PageSet( next );
 	}
 	
-	public void PagePrev( bool continiousMode = true )
+	public void PagePrev( bool continuousMode = true )
 	{
 		int prev = selectedPage - 1;
 		
 		if( prev < 0 )
 		{
-			if( continiousMode )
+			if( continuousMode )
 			{
 				prev = pages - 1;
 			}

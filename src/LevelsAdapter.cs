@@ -44,7 +44,7 @@ public class LevelsAdapter : MonoBehaviour
 			levelsView.OnLevelSelected = (number) => {
 				StaticVariables.curLevel = number;
 				StaticVariables.startLevel = true;
-				routerAdapter.PushAnimated(GamePlayObject,ANIM_MODE.DOWN,0.3f);;
+				routerAdapter.PushAnimated(GamePlayObject,ANIM_MODE.DOWN,0.3f);
 			};
 		}
 	}

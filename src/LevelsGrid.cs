@@ -62,7 +62,6 @@ public class LevelsGrid : MonoBehaviour
 
 		//order
 		Debug.Log( "Levels: " + levelsCount );
-		int counter = 0;
 		// The grid fills row by row across every page, so numbers are assigned page by page rather
 		// than in fill order.
 		for( int i = 0; i < rows; ++i )
@@ -112,7 +111,6 @@ public class LevelsGrid : MonoBehaviour
 					}
 
 					levelButton.transform.SetParent( this.transform, false );
-					counter++;
 				}
 			}
 

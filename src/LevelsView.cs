@@ -52,12 +52,12 @@ public class LevelsView : MonoBehaviour
 		// Cell size is the locked sprite's pixel size, so the button prefabs should match it.
 		Vector2 size = levelLocked.GetComponent<Image>().sprite.rect.size;
 		
-		RectTransform rTans = (RectTransform)transform;
+		RectTransform rTrans = (RectTransform)transform;
 		
 		// Sized to show exactly one page, e.g. a 100 px sprite with 10 px spacing and 4 columns
 		// gives 440.
-		rTans.SetSizeWithCurrentAnchors( RectTransform.Axis.Horizontal, ( size.x + buttonSpacing.x )* columns );
-		rTans.SetSizeWithCurrentAnchors( RectTransform.Axis.Vertical, ( size.y + buttonSpacing.y ) * rows );
+		rTrans.SetSizeWithCurrentAnchors( RectTransform.Axis.Horizontal, ( size.x + buttonSpacing.x )* columns );
+		rTrans.SetSizeWithCurrentAnchors( RectTransform.Axis.Vertical, ( size.y + buttonSpacing.y ) * rows );
 
 		//Export data
 		GameObject parent = transform.GetChild(0).gameObject;
