@@ -33,15 +33,15 @@ public static class GameHelper {
 		b = (double)diff/levelCount;
 	}
 
-	public static string GetTimeFormated(long time){
+	public static string GetTimeFormatted(long time){
 		// time is in seconds, e.g. 125 gives "2:05".
 		int minutes = Mathf.FloorToInt(time/60f);
 		int seconds = Mathf.FloorToInt(time - minutes * 60);
 		return string.Format("{0:0}:{1:00}", minutes, seconds);
 	}
 
-	public static string GetTimeFormatedMillisec(long time){
-		return GetTimeFormated (Mathf.RoundToInt (time / 1000.0f));
+	public static string GetTimeFormattedMillisec(long time){
+		return GetTimeFormatted (Mathf.RoundToInt (time / 1000.0f));
 	}
 
 	public static int GetWordCount(int level){

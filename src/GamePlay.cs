@@ -362,7 +362,7 @@ class GamePlay : MonoBehaviour {
         }
         if (timeStarted && !StaticVariables.paused) {
             time += Time.deltaTime;
-            timeText.text = GameHelper.GetTimeFormated((long)time);
+            timeText.text = GameHelper.GetTimeFormatted((long)time);
             wordTime += Time.deltaTime;
         }
         if (unlimitedToolTips()) {

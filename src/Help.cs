@@ -415,7 +415,7 @@ public class Help : MonoBehaviour
         if (timeStarted && !isPaused)
         {
             time += Time.deltaTime;
-            timeText.text = GameHelper.GetTimeFormated((long)time);
+            timeText.text = GameHelper.GetTimeFormatted((long)time);
             // The value is the fraction of the configured tutorial length. For example, 30 s of a
             // 120 s tutorial gives 0.25. Image.fillAmount clamps values above 1.
             setTutorialProgress(time / GameSettings.getInstance().getTutorialLength());

@@ -5,12 +5,11 @@ using System.Collections.Generic;
 /// This is a singleton. The constructor stores the instance and then loads the device language.
 /// </summary>
 public class Localization {
-    private static Dictionary<string, int> dk;
 	public const SystemLanguage defaultLanguage = SystemLanguage.English;
 	
 	private Dictionary<string, string> strings = new Dictionary<string, string> ();
 	private const string filePath = "Languages/";
-	private SystemLanguage currectLanguage = SystemLanguage.English;
+	private SystemLanguage currentLanguage = SystemLanguage.English;
 	private string title;
 	private static Localization instance;
 
@@ -31,9 +30,9 @@ public class Localization {
 		}
 	}
 	
-	public SystemLanguage CurrectLanguage {
+	public SystemLanguage CurrentLanguage {
 		get {
-			return this.currectLanguage;
+			return this.currentLanguage;
 		}
 	}
 	
@@ -54,12 +53,12 @@ public class Localization {
 	/// </summary>
 	public bool Load (SystemLanguage lang) {
 		if (LoadLocalization (lang)) {
-			this.currectLanguage = lang;
+			this.currentLanguage = lang;
 			return true;
 		} 
 		if (lang != defaultLanguage) {
 			if (LoadLocalization (defaultLanguage)) {
-				this.currectLanguage = defaultLanguage;
+				this.currentLanguage = defaultLanguage;
 			}
 		}
 	
@@ -67,7 +66,7 @@ public class Localization {
 	}
 	
 	private bool LoadLocalization(SystemLanguage lang) {
-		TextAsset textAsset = LoadTextAssert (lang);
+		TextAsset textAsset = LoadTextAsset (lang);
 		if (textAsset == null) {
 			Debug.LogError (lang.ToString ().ToLower() + ".txt file not found");
 			return false;
@@ -78,7 +77,7 @@ public class Localization {
 	/// <summary>
 	/// Loads the file under a Resources folder at "Languages/" plus the lowercased enum name.
 	/// </summary>
-	private TextAsset LoadTextAssert(SystemLanguage lang) {
+	private TextAsset LoadTextAsset(SystemLanguage lang) {
 		return (TextAsset) Resources.Load (filePath + lang.ToString().ToLower(), typeof(TextAsset));
 	}
 

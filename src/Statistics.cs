@@ -67,7 +67,7 @@ public class Statistics : MonoBehaviour
         this.imageMedal.sprite = this.sprites[isp];
         this.score.text = StaticVariables.curScore.ToString();
         this.level.text = StaticVariables.curLevel.ToString();
-        this.time.text = GameHelper.GetTimeFormatedMillisec(StaticVariables.curTime);
+        this.time.text = GameHelper.GetTimeFormattedMillisec(StaticVariables.curTime);
 
         // Each row gets 100 units of panel height, so 7 words give a panel 700 tall; an empty word
         // list collapses it to zero.

@@ -34,7 +34,7 @@ public class StatisticsCell : MonoBehaviour {
 
         word.text = item.word;
         score.text = item.score.ToString();
-        time.text = GameHelper.GetTimeFormatedMillisec(item.time);
+        time.text = GameHelper.GetTimeFormattedMillisec(item.time);
 
         switch (item.result)
         {

@@ -496,7 +496,7 @@ public class JobTests : Play
 		Assert.Equal("Играть", TextOf("PlayButtonLabel"));
 		Assert.Equal("Russian", GameSettings.getInstance().curDictionaryLanguage);
 		Assert.False(Localization.getInstance().Load(SystemLanguage.Unknown));
-		Assert.Equal(SystemLanguage.English, Localization.getInstance().CurrectLanguage);
+		Assert.Equal(SystemLanguage.English, Localization.getInstance().CurrentLanguage);
 		Assert.Equal("Play", Localization.getInstance().Strings["PlayButtonLabel"]);
 	}
 

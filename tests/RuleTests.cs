@@ -22,8 +22,8 @@ public class RuleTests : Play
 		Assert.Equal(300, GameHelper.GetWordDefaultRecordScore(3));
 		Assert.Equal(150, GameHelper.GetLevelProgress(450, 300));
 		Assert.Equal(50, GameHelper.GetLevelProgressForLevel(200, 5));
-		Assert.Equal("2:05", GameHelper.GetTimeFormated(125));
-		Assert.Equal("2:05", GameHelper.GetTimeFormatedMillisec(125000));
+		Assert.Equal("2:05", GameHelper.GetTimeFormatted(125));
+		Assert.Equal("2:05", GameHelper.GetTimeFormattedMillisec(125000));
 	}
 
 	[Fact]
