@@ -19,7 +19,7 @@ public class ChangeLevelsProgressText : MonoBehaviour
 		int passedLevels = PlayerPrefsEncypted.getInstance().maxLevel - 1 ; 
 		int totalLevels = StaticVariables.maxLevel;
         
-		progressImage.fillAmount = (float)passedLevels / (float)totalLevels;
+		progressImage.fillAmount = (float)passedLevels / totalLevels;
         progressText.text = Localization.getInstance().Strings["LevelsPassed"] + " " + passedLevels + "/" + totalLevels;
     }
     // Use this for initialization

@@ -31,11 +31,9 @@ public class DataService  {
 			Debug.Log("Database written");
 		}
 		
-		var filepath = dbPath;
-		
 		// Create means a missing file opens as an empty database instead of failing.
-		_connection = new SQLiteConnection(filepath, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create);
-		Debug.Log("Final PATH: " + filepath); 
+		_connection = new SQLiteConnection(dbPath, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create);
+		Debug.Log("Final PATH: " + dbPath); 
 	}   
 	
 	/// <summary>

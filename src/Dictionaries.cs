@@ -34,7 +34,6 @@ public class Dictionaries : MonoBehaviour {
 
 		GameObject cellObject;
 		int i = 0;
-		Localization local = Localization.getInstance();
 		foreach (string lang in StaticVariables.dictionaryLanguages) {
 			cellObject = GameObject.Instantiate<GameObject>(this.DictionariesCell);
 			DictionariesCell dc = cellObject.GetComponent<DictionariesCell>();

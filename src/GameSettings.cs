@@ -40,11 +40,11 @@ public class GameSettings {
 
 
     public void Load() {
-        musicEnable = (PlayerPrefs.GetInt(MUSIC_ENABLE_KEY, 1) == 1) ? true : false;
+        musicEnable = PlayerPrefs.GetInt(MUSIC_ENABLE_KEY, 1) == 1;
         musicVolume = PlayerPrefs.GetFloat(MUSIC_VOLUME_KEY, 0.5f);
-        sfxEnable = (PlayerPrefs.GetInt(SFX_ENABLE_KEY, 1) == 1) ? true : false;
+        sfxEnable = PlayerPrefs.GetInt(SFX_ENABLE_KEY, 1) == 1;
         sfxVolume = PlayerPrefs.GetFloat(SFX_VOLUME_KEY, 1.0f);
-        vibrEnable = (PlayerPrefs.GetInt(VIBRATION_ENABLE_KEY, 1) == 1) ? true : false;
+        vibrEnable = PlayerPrefs.GetInt(VIBRATION_ENABLE_KEY, 1) == 1;
         if (PlayerPrefs.GetString(DICTIONARY_LANGUAGE) != string.Empty) {
             curDictionaryLanguage = PlayerPrefs.GetString(DICTIONARY_LANGUAGE);
         }

@@ -24,7 +24,6 @@ public class StateClickDown : StateBasic
         // over 0.2 seconds.
         Vector2 endPos = initPos + new Vector2(-20, 0);
 
-        float distance = Vector3.Distance(initPos, endPos);
         float transitionDuration = 0.2f;
 
         while (elapsedTime < 1)
